@@ -72,7 +72,7 @@ public class PlayerMovement : MonoBehaviour
             return;
         }
         
-        if (InputManager.GamePaused || HaltPlayer != 0) return;
+        if (PauseGame.GamePaused || HaltPlayer != 0) return;
         
         animator.SetFloat("horizontal", movement.x);
         animator.SetFloat("vertical", movement.y);
