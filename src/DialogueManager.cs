@@ -190,6 +190,7 @@ public class DialogueManager : MonoBehaviour
                 } else if (letter == '>')
                 {
                     RichText = false;
+                    continue;
                 }
 
 
