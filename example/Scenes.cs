@@ -62,7 +62,7 @@ public static class Scenes
 
     private static GameObject Obj(string name, float x = 0, float y = 0, Transform parent = null, bool active = true, string sprite = null)
     {
-        var go = parent == ui || parent?.GetComponent<RectTransform>() != null ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+        var go = parent != null && (parent == ui || parent is RectTransform) ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
         go.transform.parent = parent ?? root;
         go.transform.localPosition = new Vector3(x, y);
         go.SetActive(active);
