@@ -17,11 +17,16 @@ public class CursorSprite : MonoBehaviour
 
     private void OnEnable()
     {
-        // Enabled inside an IconHide region, so it starts with the one hide count the existing
-        // masks already received.
-        if (IconHide.over)
+        // Stays registered while disabled, so its count is already current when re-enabled.
+        if (masks.Contains(this))
         {
-            IsEnabled++;
+            return;
+        }
+        // Enabled inside IconHide regions, so it starts with the hide counts the existing masks
+        // already received.
+        if (IconHide.over > 0)
+        {
+            IsEnabled += IconHide.over;
         }
         masks.Add(this);
     }

@@ -39,7 +39,8 @@ public class DistanceSprite : CursorSprite
                 close = false;
             }
             index++;
-            // Remembers its own stack slot, so exit and swaps replace that exact entry.
+            // Remembers its own stack slot; exit and swaps look it up again by its stored icon,
+            // since entries below it may leave the stack first.
             i = index;
             other.GetComponent<SpriteRenderer>().sprite = cursorIcons[index];
         }
@@ -47,13 +48,13 @@ public class DistanceSprite : CursorSprite
 
     public new void OnTriggerExit2D(Collider2D other)
     {
+        i = cursorIcons.IndexOf(close ? icon : FarIcon);
         if (IsEnabled != 0 && entered)
         {
             if (other.CompareTag("Cursor"))
             {
                 entered = false;
-                // Removes by slot rather than by sprite, since the stored sprite may be either
-                // icon.
+                // Removes the slot that holds whichever icon close says is stored.
                 cursorIcons.RemoveAt(i);
                 index--;
                 other.GetComponent<SpriteRenderer>().sprite = cursorIcons[index];
@@ -82,6 +83,7 @@ public class DistanceSprite : CursorSprite
         // close records which sprite is stored, so each crossing swaps once.
         if (other.CompareTag("Cursor") && IsEnabled == 0 && entered)
         {
+            i = cursorIcons.IndexOf(close ? icon : FarIcon);
             float Distance = Vector3.Distance(Player.position, transform.position);
             if (Distance < SwapDistance && close == false)
             {

@@ -4,9 +4,9 @@ public class IconHide : MonoBehaviour
 {
 
     /// <summary>
-    /// Lets CursorSprites enabled later start already hidden.
+    /// Counts the regions the cursor is in; lets CursorSprites enabled later start already hidden.
     /// </summary>
-    public static bool over;
+    public static int over;
     // Start is called before the first frame update
     void Start()
     {
@@ -25,7 +25,7 @@ public class IconHide : MonoBehaviour
         {
             return;
         }
-            over = true;
+            over++;
             // IsEnabled counts overlapping hide regions, so they stack. An icon shows again only
             // when its count returns to zero.
             foreach(CursorSprite mask in CursorSprite.masks)
@@ -41,7 +41,7 @@ public class IconHide : MonoBehaviour
         {
             return;
         }
-                over = false;
+                over--;
             foreach (CursorSprite mask in CursorSprite.masks)
             {
                 mask.IsEnabled--;

@@ -39,6 +39,9 @@ public class PauseGame : MonoBehaviour
     /// </summary>
     private IEnumerator delaypause()
     {
+        // Realtime wait, because scaled time stops once timeScale is zero. Waiting before the state
+        // is read lets a second press within it undo the first.
+        yield return new WaitForSecondsRealtime(0.06f);
 
         if (GamePaused)
         {
@@ -56,8 +59,6 @@ public class PauseGame : MonoBehaviour
             }
         }
         
-        // Realtime wait, because scaled time stops once timeScale is zero.
-        yield return new WaitForSecondsRealtime(0.06f);
         GamePaused = !GamePaused;
         Pause.SetActive(GamePaused);
         Dither.SetActive(GamePaused);

@@ -8,11 +8,16 @@ public class Sectornumber : MonoBehaviour
 
     [SerializeField]
     private float delay;
-    // Start is called before the first frame update
-    void Start()
+    // Called on every enable, so the clock runs again after a disable
+    void OnEnable()
     {
         Ttext = GetComponent<TMP_Text>();
         StartCoroutine(clock());
+    }
+
+    void OnDisable()
+    {
+        StopAllCoroutines();
     }
 
     // Update is called once per frame

@@ -66,7 +66,7 @@ public class StartCodeGame : CursorEvent
         sound.Play();
         cursor.enabled = true;
         cursor.Play("hourglass", -1, 0);
-        StartCoroutine(wait());
+        DialogueManager.Instance.StartCoroutine(wait());
         CodeGameManager.FinishedGame = false;
         CorruptClick.CodeScore = 0;
         // Matched by the decrements in CodeGameManager.FinishCoroutine.

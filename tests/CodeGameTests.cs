@@ -15,6 +15,7 @@ public class CodeGameTests : GameTest
         var cursor = Get<Animator>("Cursor");
         Assert.True(music.isPlaying);
         Assert.Equal((true, "hourglass"), (cursor.enabled, cursor.state));
+        Named("Terminal").SetActive(false);
         Assert.Equal(1, PlayerMovement.HaltPlayer);
         Run(1);
         Assert.True(Named("GameScreen").activeSelf);
@@ -22,6 +23,7 @@ public class CodeGameTests : GameTest
         Assert.All(CursorSprite.masks, mask => Assert.True(mask.IsEnabled > 0));
         Run(2.5f);
         Assert.False(cursor.enabled);
+        Named("Terminal").SetActive(true);
         Assert.False(Get<AudioSource>("Ambience").isPlaying);
         music.time = 19.5f;
         Run(0.02f);

@@ -39,6 +39,10 @@ public class CursorTests : GameTest
         Do("mouse 128 70", "wait 0.1");
         Assert.Equal("talk icon", cursor.sprite.name);
         Assert.Equal(2, CursorSprite.cursorIcons.Count);
+        Named("Cryo pod").transform.position = new Vector3(-1.5f, 5);
+        Do("mouse 144 110", "wait 0.1", "mouse 154 110", "wait 0.1", "mouse 164 110", "wait 0.1", "mouse 200 110", "wait 0.1");
+        Assert.Equal("arrow", cursor.sprite.name);
+        Assert.Single(CursorSprite.cursorIcons);
     }
 
     [Fact]
