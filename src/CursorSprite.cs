@@ -24,10 +24,7 @@ public class CursorSprite : MonoBehaviour
         }
         // Enabled inside IconHide regions, so it starts with the hide counts the existing masks
         // already received.
-        if (IconHide.over > 0)
-        {
-            IsEnabled += IconHide.over;
-        }
+        IsEnabled += IconHide.over;
         masks.Add(this);
     }
 

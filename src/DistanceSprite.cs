@@ -39,15 +39,13 @@ public class DistanceSprite : CursorSprite
                 close = false;
             }
             index++;
-            // Remembers its own stack slot; exit and swaps look it up again by its stored icon,
-            // since entries below it may leave the stack first.
-            i = index;
             other.GetComponent<SpriteRenderer>().sprite = cursorIcons[index];
         }
     }
 
     public new void OnTriggerExit2D(Collider2D other)
     {
+        // Looks its slot up by the stored icon, since entries below it may leave the stack first.
         i = cursorIcons.IndexOf(close ? icon : FarIcon);
         if (IsEnabled != 0 && entered)
         {
