@@ -71,9 +71,9 @@ public class CodeGameManager : MonoBehaviour
         TransitionOut.SetActive(false);
         yield return new WaitForSeconds(0.05f);
         
-        foreach (var var in CursorSprite.masks)
+        foreach (var mask in CursorSprite.masks)
         {
-            var.IsEnabled -= 1;
+            mask.IsEnabled -= 1;
         }
         PlayerMovement.HaltPlayer -= 1;
         

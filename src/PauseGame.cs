@@ -45,17 +45,17 @@ public class PauseGame : MonoBehaviour
 
         if (GamePaused)
         {
-            foreach (var var in CursorSprite.masks)
+            foreach (var mask in CursorSprite.masks)
             {
-                var.IsEnabled -= 1;
+                mask.IsEnabled -= 1;
             }
 
         }
         else
         {
-            foreach (var var in CursorSprite.masks)
+            foreach (var mask in CursorSprite.masks)
             {
-                var.IsEnabled += 1;
+                mask.IsEnabled += 1;
             }
         }
         

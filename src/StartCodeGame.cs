@@ -73,10 +73,10 @@ public class StartCodeGame : CursorEvent
         PlayerMovement.HaltPlayer += 1;
         
         yield return new WaitForSeconds(0.05f);
-        foreach (var var in CursorSprite.masks)
+        foreach (var mask in CursorSprite.masks)
         {
         
-            var.IsEnabled += 1;
+            mask.IsEnabled += 1;
         }
         // Disabled so the terminal cannot start the game again while it runs.
         GetComponent<BoxCollider2D>().enabled = false;
