@@ -52,7 +52,7 @@ public class ScrollGame : MonoBehaviour
         {
             // Shifting by 60 wraps from one edge to the other; 30.1 becomes -29.9 when moving
             // right.
-            rect.anchoredPosition = new Vector2(rect.anchoredPosition.x + -60 * scrollDirection, rect.anchoredPosition.y);
+            rect.anchoredPosition = new Vector2(rect.anchoredPosition.x - 60 * scrollDirection, rect.anchoredPosition.y);
             if (corrupt == null)
             {
                 return;
