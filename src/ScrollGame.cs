@@ -30,8 +30,7 @@ public class ScrollGame : MonoBehaviour
         {
             
             // Integer range 10 to 14, so speed is 10.5 to 14.5.
-            var random = Random.Range(10, 15);
-            scrollSpeed = random + 0.5f;
+            scrollSpeed = Random.Range(10, 15) + 0.5f;
             
             scrollDirection = Random.Range(0, 2) == 0 ? 1 : -1;
             pair.scrollDirection = scrollDirection;
